@@ -1,0 +1,88 @@
+using BepInEx;
+using BepInEx.Logging;
+using HarmonyLib;
+using GameNetcodeStuff;
+using Unity.Netcode;
+using UnityEngine;
+
+namespace SellInShip
+{
+    /// <summary>
+    /// modGUID also names the Harmony instance and the log source.
+    /// </summary>
+    [BepInPlugin(modGUID, modName, modVersion)]
+    public class SellInShip : BaseUnityPlugin
+    {
+        // Mod Details
+        private const string modGUID = "rallarel.SellInShip";
+        private const string modName = "SellInShip";
+        private const string modVersion = "1.0.1";
+
+        // Create new harmony instance
+        private readonly Harmony harmony = new Harmony(modGUID);
+
+        private static SellInShip Instance;
+
+        internal ManualLogSource mls;
+
+
+        void Awake()
+        {
+            
+            if (Instance == null)
+            {
+                Instance = this;
+            }
+
+            // Init stuff
+            mls = Logger.CreateLogSource(modGUID);
+
+            // harmony
+            harmony.PatchAll();
+
+            mls.LogInfo($"Plugin {modName} is loaded!");
+        }
+        
+        [HarmonyPatch(typeof(PlayerControllerB))]
+        internal class PlayerControllerBPatch
+        {
+            /// <summary>
+            /// Postfix: runs after the game's own handling of the throw, with the same arguments.
+            /// </summary>
+            [HarmonyPatch("ThrowObjectServerRpc")]
+            [HarmonyPostfix]
+            private static void ThrowObjectServerRpcPatch(ref NetworkObjectReference grabbedObject, bool droppedInElevator, bool droppedInShipRoom)
+            { 
+                
+                // Stop if the reference does not resolve to a spawned network object.
+                if (grabbedObject.TryGet(out var netObj) == false)
+                {
+                    return;
+                }
+
+                GrabbableObject GO = netObj.GetComponent<GrabbableObject>();
+
+                // Gift boxes are never sold; the check matches this exact type name only.
+                if (GO.__getTypeName() == "GiftBoxItem")
+                {
+                    return;
+                }
+
+                if (GO.playerHeldBy == null && GO.itemProperties.isScrap && GO.scrapValue > 0 && droppedInShipRoom)
+                {
+                    HUDManager.Instance.DisplayGlobalNotification(GO.itemProperties.itemName + " sold for " + GO.scrapValue + " scrap");
+                    HUDManager.Instance.terminalScript.groupCredits += GO.scrapValue;
+                    StartOfRound.Instance.gameStats.scrapValueCollected += GO.scrapValue;
+                    TimeOfDay.Instance.quotaFulfilled += GO.scrapValue;
+                    // Refresh the quota state after quotaFulfilled has changed.
+                    TimeOfDay.Instance.UpdateProfitQuotaCurrentTime();
+                    // Despawn comes last, since the lines above still read the item's name and
+                    // value.
+                    GO.gameObject.GetComponent<NetworkObject>().Despawn(true);
+                }
+            }
+        }
+
+    }
+
+}
