@@ -34,7 +34,7 @@ namespace AttackOnGiant
             }
 
             // Set up logging
-            mls = Logger.CreateLogSource(modGUID);
+            mls = BepInEx.Logging.Logger.CreateLogSource(modGUID);
 
             string getLocationpath = I.Info.Location;           // This is the .dll
             string removeHardcode = "AttackOnGiant.dll";

@@ -35,7 +35,7 @@ namespace SellInShip
             }
 
             // Init stuff
-            mls = Logger.CreateLogSource(modGUID);
+            mls = BepInEx.Logging.Logger.CreateLogSource(modGUID);
 
             // harmony
             harmony.PatchAll();

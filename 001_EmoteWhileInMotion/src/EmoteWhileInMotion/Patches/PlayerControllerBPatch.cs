@@ -15,11 +15,7 @@ namespace EmoteWhileInMotion.Patches
         [HarmonyPostfix]
         private static void CheckConditionsForEmotePostfix(PlayerControllerB __instance, ref bool __result)
         {
-            // Don't allow emote while dead or in a special interaction animation.
-            if (__instance.inSpecialInteractAnimation || __instance.isPlayerDead)
-            { __result = false; }
-            // Each enabled setting forces true even when the game refused, so these checks also
-            // override the dead or busy block above.
+            // Each enabled setting forces true even when the game refused.
             if (Plugin.EmoteWhileJumping.Value && __instance.isJumping)
             { __result = true; }
             if (Plugin.EmoteWhileWalking.Value && __instance.isWalking)
@@ -30,6 +26,9 @@ namespace EmoteWhileInMotion.Patches
             { __result = true; }
             if (Plugin.EmoteWhileTyping.Value && __instance.isTypingChat)
             { __result = true; }
+            // Don't allow emote while dead or in a special interaction animation.
+            if (__instance.inSpecialInteractAnimation || __instance.isPlayerDead)
+            { __result = false; }
         }
 
         [HarmonyPatch(typeof(PlayerControllerB), "Update")]
