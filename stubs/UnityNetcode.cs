@@ -8,7 +8,17 @@ namespace Unity.Netcode
         /// <summary>Whether the local client owns this object; the host sets it.</summary>
         public bool IsOwner { get; set; }
 
+        public bool IsServer => NetworkManager.Singleton.IsServer;
+
         public string __getTypeName() => GetType().Name;
+    }
+
+    /// <summary>Whether this machine is the server (the host); a client sets it false.</summary>
+    public class NetworkManager
+    {
+        public static NetworkManager Singleton { get; } = new NetworkManager();
+
+        public bool IsServer { get; set; } = true;
     }
 
     public class NetworkObject : MonoBehaviour
@@ -19,6 +29,8 @@ namespace Unity.Netcode
 
         public void Despawn(bool destroy = true)
         {
+            if (!NetworkManager.Singleton.IsServer)
+                throw new System.InvalidOperationException("Only the server can despawn objects");
             IsSpawned = false;
             if (destroy)
                 Destroy(gameObject);

@@ -73,6 +73,15 @@ public class ShipJobs
         Assert.Equal("PROFIT QUOTA: 48 / 130", TimeOfDay.Instance.profitQuotaText);
         Assert.False(item.gameObject);
         Assert.False(new NetworkObjectReference(item.GetComponent<NetworkObject>()).TryGet(out _));
+
+        NetworkManager.Singleton.IsServer = false;
+        try
+        {
+            var onClient = Thrown<GrabbableObject>(isScrap: true, value: 48, intoShipRoom: true);
+            Assert.Equal(48, HUDManager.Instance.terminalScript.groupCredits);
+            Assert.True(onClient.gameObject);
+        }
+        finally { NetworkManager.Singleton.IsServer = true; }
     }
 
     [Fact]

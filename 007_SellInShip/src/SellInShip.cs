@@ -47,7 +47,8 @@ namespace SellInShip
         internal class PlayerControllerBPatch
         {
             /// <summary>
-            /// Postfix: runs after the game's own handling of the throw, with the same arguments.
+            /// Postfix: runs after the game's own handling of the throw, with the same arguments, on a client too;
+            /// only the server sells, since only it may despawn the item.
             /// </summary>
             [HarmonyPatch("ThrowObjectServerRpc")]
             [HarmonyPostfix]
@@ -68,7 +69,7 @@ namespace SellInShip
                     return;
                 }
 
-                if (GO.playerHeldBy == null && GO.itemProperties.isScrap && GO.scrapValue > 0 && droppedInShipRoom)
+                if (GO.playerHeldBy == null && GO.itemProperties.isScrap && GO.scrapValue > 0 && droppedInShipRoom && GO.IsServer)
                 {
                     HUDManager.Instance.DisplayGlobalNotification(GO.itemProperties.itemName + " sold for " + GO.scrapValue + " scrap");
                     HUDManager.Instance.terminalScript.groupCredits += GO.scrapValue;
