@@ -26,7 +26,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys a GameObject and its children at once.</summary>
-        public static void Destroy(Object obj) => (obj as GameObject).DestroyTree();
+        public static void Destroy(Object obj) => (obj as GameObject)?.DestroyTree();
     }
 
     public sealed class GameObject : Object
