@@ -14,10 +14,10 @@ namespace AttackOnGiant
         private const string modName = "Attack on Giant";
         private const string modVersion = "1.0.0.0";
 
-        private static AttackOnGiantBase I;
+        private static AttackOnGiantBase Instance;
         internal ManualLogSource mls;
 
-        //new sfx from assetundle
+        //new sfx from asset bundle
         internal static AudioClip newSFX;
 
         // Harmony
@@ -27,25 +27,25 @@ namespace AttackOnGiant
         private void Awake()
         {
             // Set up the mod instance
-            if (I == null)
+            if (Instance == null)
             {
                 // Only the first instance is kept; later Awake calls reuse it for Info.Location.
-                I = this;
+                Instance = this;
             }
 
             // Set up logging
             mls = BepInEx.Logging.Logger.CreateLogSource(modGUID);
 
-            string getLocationpath = I.Info.Location;           // This is the .dll
-            string removeHardcode = "AttackOnGiant.dll";
+            string dllPath = Instance.Info.Location;           // This is the .dll
+            string dllName = "AttackOnGiant.dll";
             // TrimEnd strips any trailing run of characters drawn from the file name, not the
             // exact suffix; it stops at the directory separator, which stays on the end so the
             // bundle name can be appended directly.
-            string newlocation = getLocationpath.TrimEnd(removeHardcode.ToCharArray());
-            string soundBundlePath = newlocation + "attackongiantsound";
+            string pluginFolder = dllPath.TrimEnd(dllName.ToCharArray());
+            string soundBundlePath = pluginFolder + "attackongiantsound";
             mls.LogInfo($"Attack on Giant is loading from {soundBundlePath}");
 
-            #region assetundle loading with error checking
+            #region asset bundle loading with error checking
             AssetBundle soundBundle = AssetBundle.LoadFromFile(soundBundlePath);
 
             //check if the bundle was actually loaded

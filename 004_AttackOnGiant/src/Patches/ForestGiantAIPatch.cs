@@ -12,7 +12,7 @@ namespace AttackOnGiant.Patches
         //patching it
         [HarmonyPatch("EatPlayerAnimation")]
         [HarmonyPostfix]
-        public static void hoarderBugAudioPatch(ref AudioSource ___creatureVoice)
+        public static void eatPlayerAnimationPatch(ref AudioSource ___creatureVoice)
         {
             //playing the new sound
             ___creatureVoice.PlayOneShot(AttackOnGiantBase.newSFX);
