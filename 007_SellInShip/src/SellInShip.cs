@@ -61,25 +61,25 @@ namespace SellInShip
                     return;
                 }
 
-                GrabbableObject GO = netObj.GetComponent<GrabbableObject>();
+                GrabbableObject item = netObj.GetComponent<GrabbableObject>();
 
                 // Gift boxes are never sold; the check matches this exact type name only.
-                if (GO.__getTypeName() == "GiftBoxItem")
+                if (item.__getTypeName() == "GiftBoxItem")
                 {
                     return;
                 }
 
-                if (GO.playerHeldBy == null && GO.itemProperties.isScrap && GO.scrapValue > 0 && droppedInShipRoom && GO.IsServer)
+                if (item.playerHeldBy == null && item.itemProperties.isScrap && item.scrapValue > 0 && droppedInShipRoom && item.IsServer)
                 {
-                    HUDManager.Instance.DisplayGlobalNotification(GO.itemProperties.itemName + " sold for " + GO.scrapValue + " scrap");
-                    HUDManager.Instance.terminalScript.groupCredits += GO.scrapValue;
-                    StartOfRound.Instance.gameStats.scrapValueCollected += GO.scrapValue;
-                    TimeOfDay.Instance.quotaFulfilled += GO.scrapValue;
+                    HUDManager.Instance.DisplayGlobalNotification(item.itemProperties.itemName + " sold for " + item.scrapValue + " scrap");
+                    HUDManager.Instance.terminalScript.groupCredits += item.scrapValue;
+                    StartOfRound.Instance.gameStats.scrapValueCollected += item.scrapValue;
+                    TimeOfDay.Instance.quotaFulfilled += item.scrapValue;
                     // Refresh the quota state after quotaFulfilled has changed.
                     TimeOfDay.Instance.UpdateProfitQuotaCurrentTime();
                     // Despawn comes last, since the lines above still read the item's name and
                     // value.
-                    GO.gameObject.GetComponent<NetworkObject>().Despawn(true);
+                    item.gameObject.GetComponent<NetworkObject>().Despawn(true);
                 }
             }
         }
