@@ -16,7 +16,7 @@ namespace QuotaFixer
 
         private static QuotaFixer Instance;
 
-        internal new ManualLogSource mls;
+        internal ManualLogSource mls;
 
         void Awake()
         {
