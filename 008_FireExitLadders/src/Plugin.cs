@@ -17,9 +17,6 @@ namespace FireExitLadders
         private static MainInitialiser Instance;
 
         internal ManualLogSource mls;
-        public MainInitialiser()
-        {
-        }
 
         private void Awake()
         {
